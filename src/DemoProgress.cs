@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -82,8 +83,7 @@ public class DemoProgress : MonoBehaviour
 
             if (fps != null)
             {
-                // The modulo wraps the shown rate, so 75 FPS reads as 15.
-                fps.text = (Mathf.Floor(1.0f / deltaFps % 60.0f)).ToString("00") + " FPS";
+                fps.text = (Mathf.Floor(1.0f / deltaFps)).ToString("00") + " FPS";
 
                 time = instance.masterAudioSource.time;
                 string minutes = Mathf.Floor(time / 60).ToString("00");
@@ -115,6 +115,7 @@ public class DemoProgress : MonoBehaviour
             {
                 _string += string.Empty + t + ",";
             }
+            File.WriteAllText("C:/dump/timings.txt", _string);
         }
 
     }

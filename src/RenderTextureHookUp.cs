@@ -17,7 +17,7 @@ public class RenderTextureHookUp : MonoBehaviour
 		// texture here touches only this object.
 		foreach (Material m in gameObject.GetComponent<Renderer>().materials)
 		{
-			if (m.name == "FlowerInBook")
+			if (m.name == "FlowerInBook (Instance)")
 			{
 				m.SetTexture("_MainTex", cameraWithRenderTexture.targetTexture);
 				Debug.Log ("yes");
