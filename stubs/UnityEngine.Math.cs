@@ -108,7 +108,7 @@ namespace UnityEngine
 			{
 				float m12 = 2f * (y * z - w * x);
 				float ex, ey, ez;
-				if (Math.Abs(m12) < 0.99999f)
+				if (Math.Abs(m12) < 0.999999f)
 				{
 					ex = (float)Math.Asin(-m12);
 					ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
@@ -195,9 +195,6 @@ namespace UnityEngine
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
