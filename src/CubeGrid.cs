@@ -136,7 +136,21 @@ public class CubeGrid
 		Vector3 cell = new Vector3(size.x / nx, size.y / ny, size.z / nz);
 		Vector3 min = size * -0.5f;
 
+		// Each grid point is shared by up to eight cubes: its field is evaluated once.
+		float[,,] field = new float[nx + 1, ny + 1, nz + 1];
+		for (int x = 0; x <= nx; x++)
+		{
+			for (int y = 0; y <= ny; y++)
+			{
+				for (int z = 0; z <= nz; z++)
+				{
+					field[x, y, z] = fieldAt(gridPoint(min, cell, x, y, z), gpuBalls);
+				}
+			}
+		}
+
 		Vector3[] c = new Vector3[8];
+		float[] f = new float[8];
 		for (int x = 0; x < nx; x++)
 		{
 			for (int y = 0; y < ny; y++)
@@ -146,6 +160,7 @@ public class CubeGrid
 					for (int i = 0; i < 8; i++)
 					{
 						c[i] = gridPoint(min, cell, x + corners[i, 0], y + corners[i, 1], z + corners[i, 2]);
+						f[i] = field[x + corners[i, 0], y + corners[i, 1], z + corners[i, 2]];
 					}
 					GPUPositions p = new GPUPositions
 					{
@@ -155,10 +170,8 @@ public class CubeGrid
 					};
 					GPUEdgeValues v = new GPUEdgeValues
 					{
-						edge0Val = fieldAt(p.edge0Pos, gpuBalls), edge1Val = fieldAt(p.edge1Pos, gpuBalls),
-						edge2Val = fieldAt(p.edge2Pos, gpuBalls), edge3Val = fieldAt(p.edge3Pos, gpuBalls),
-						edge4Val = fieldAt(p.edge4Pos, gpuBalls), edge5Val = fieldAt(p.edge5Pos, gpuBalls),
-						edge6Val = fieldAt(p.edge6Pos, gpuBalls), edge7Val = fieldAt(p.edge7Pos, gpuBalls)
+						edge0Val = f[0], edge1Val = f[1], edge2Val = f[2], edge3Val = f[3],
+						edge4Val = f[4], edge5Val = f[5], edge6Val = f[6], edge7Val = f[7]
 					};
 
 					int index = 0;
