@@ -45,6 +45,16 @@ static class Demo
 		}
 	}
 
+	/// <summary>The key goes down in each of the next frames, which are stepped.</summary>
+	public static void Press(KeyCode key, int frames = 1)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Host.Press(key);
+			Host.Step(Frame);
+		}
+	}
+
 	/// <summary>Steps until done, at most maxSeconds; says whether it got done.</summary>
 	public static bool RunUntil(Func<bool> done, float maxSeconds)
 	{

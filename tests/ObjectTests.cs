@@ -14,15 +14,6 @@ public class ObjectTests
 		Assert.True(Vector3.Distance(want, got) < 1e-3f, "want " + want + ", got " + got);
 	}
 
-	static void Hold(KeyCode key, int frames)
-	{
-		for (int i = 0; i < frames; i++)
-		{
-			Host.Press(key);
-			Host.Step(Demo.Frame);
-		}
-	}
-
 	/// <summary>Steps until done, which must come at about that time.</summary>
 	static void At(float time, Func<bool> done)
 	{
@@ -149,14 +140,14 @@ public class ObjectTests
 			controller.motionVectorRenderer = motion;
 		});
 		int id = Shader.PropertyToID("_MotionAmount");
-		Hold(KeyCode.UpArrow, 12);
+		Demo.Press(KeyCode.UpArrow, 12);
 		Assert.Equal(-10f, wheel.angularVelocity.x, 3);
 		Assert.Equal(0.1f, motion.material.GetFloat(id), 4);
 		Assert.True((wheel.transform.rotation * Vector3.up).z < -0.5f);
-		Hold(KeyCode.UpArrow, 48);
+		Demo.Press(KeyCode.UpArrow, 48);
 		Assert.Equal(-50f, wheel.angularVelocity.x, 2);
 		Assert.Equal(0.25f, motion.material.GetFloat(id));
-		Hold(KeyCode.DownArrow, 72);
+		Demo.Press(KeyCode.DownArrow, 72);
 		Assert.Equal(10f, wheel.angularVelocity.x, 2);
 		Assert.Equal(-0.1f, motion.material.GetFloat(id), 4);
 	}

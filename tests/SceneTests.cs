@@ -49,11 +49,7 @@ public class SceneTests
 		DemoProgress progress = DemoProgress.instance;
 		Assert.InRange(progress.masterAudioSource.time, 120f, 120.1f);
 
-		for (int i = 0; i < 5; i++)
-		{
-			Host.Press(KeyCode.Return);
-			Host.Step(Demo.Frame);
-		}
+		Demo.Press(KeyCode.Return, 5);
 
 		Assert.Equal(new[] { "EKG", "Vortex", "Epileptic", "REDQUAD", "QetaBalls", "EKG" }, SceneLoads());
 		Assert.True(progress);
@@ -86,8 +82,7 @@ public class SceneTests
 			Demo.Start("Epileptic");
 			DemoProgress.instance.saveTimingsToDisk = true;
 			Demo.Run(0.5f);
-			Host.Press(KeyCode.B);
-			Host.Step(Demo.Frame);
+			Demo.Press(KeyCode.B);
 			float pressed = DemoProgress.instance.timings.Single();
 			Assert.InRange(pressed, 0.5f, 0.55f);
 			Assert.Contains(pressed.ToString(), Demo.Log.ToString());
@@ -152,19 +147,11 @@ public class SceneTests
 		Assert.Equal(0f, VortexController.instance.instantiatedProfile.bloom.settings.bloom.intensity);
 
 		float before = Speed(controller);
-		for (int i = 0; i < 3; i++)
-		{
-			Host.Press(KeyCode.UpArrow);
-			Host.Step(Demo.Frame);
-		}
+		Demo.Press(KeyCode.UpArrow, 3);
 		Demo.Run(3);
 		float faster = Speed(controller);
 		Assert.True(faster > before + 15, before + " then " + faster);
-		for (int i = 0; i < 3; i++)
-		{
-			Host.Press(KeyCode.DownArrow);
-			Host.Step(Demo.Frame);
-		}
+		Demo.Press(KeyCode.DownArrow, 3);
 		Demo.Run(3);
 		Assert.True(Speed(controller) < faster - 15);
 
