@@ -20,7 +20,7 @@ public class CityHoueStrober : MonoBehaviour
 	void Start () 
 	{
 		originalEulers = transform.rotation.eulerAngles;
-		currentX = startX = transform.rotation.eulerAngles.x;
+		currentX = startX = Mathf.DeltaAngle(0f, transform.rotation.eulerAngles.x);
 		targetX = maxX;
 	}
 	

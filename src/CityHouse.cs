@@ -4,7 +4,7 @@ using UnityEngine;
 public class CityHouse : MonoBehaviour
 {
 	/// <summary>
-	/// Every house adds itself to this list in Awake.
+	/// Every house adds itself to this list in Awake and leaves it in OnDestroy.
 	/// </summary>
 	public static List<CityHouse> allCityHouses = null;
 	Vector3 startScale = new Vector3(1f, 7f, 1f);
@@ -42,6 +42,11 @@ public class CityHouse : MonoBehaviour
 	void Start () 
 	{
 
+	}
+
+	void OnDestroy()
+	{
+		allCityHouses.Remove(this);
 	}
 
 	public void StartPoppingIn()

@@ -31,6 +31,11 @@ public class CityPalm : MonoBehaviour
 		Destroy(gameObject, 4f);
 	}
 	
+	void OnDestroy()
+	{
+		allPalms.Remove(this);
+	}
+	
 	bool scaleToOriginalScale;
 	public void StartLivingWithScale(bool boolean = true)
 	{

@@ -25,8 +25,7 @@ public class CityShoutOut : MonoBehaviour
 
 	void Awake () 
 	{
-		// The static list is shared by every instance and is never cleared, so entries remain
-		// after their objects are destroyed.
+		// The static list is shared by every instance; each one leaves it in OnDestroy.
 		if (allShout == null) {
 			allShout = new List<CityShoutOut>();
 		}
@@ -57,6 +56,11 @@ public class CityShoutOut : MonoBehaviour
 	void Update () 
 	{
 	
+	}
+
+	void OnDestroy ()
+	{
+		allShout.Remove(this);
 	}
 
 	Vector3 targetPosition = Vector3.zero;

@@ -27,6 +27,11 @@ public class CityWireFrameFlash : MonoBehaviour
 	
 	}
 
+	void OnDestroy ()
+	{
+		allCityWireFrameFlash.Remove(this);
+	}
+
 	public void SetStartPosition(Vector3 startPosition){
 		_transform.position = startPosition;
 	}

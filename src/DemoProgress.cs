@@ -95,10 +95,10 @@ public class DemoProgress : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Return))
+        if (Input.GetKeyDown(KeyCode.Return) && levelIndex < levels.Length)
         {
-            // Load happens before the increment, so the first Return loads "Vortex". A sixth press
-            // indexes past the five names and throws.
+            // Load happens before the increment, so the first Return loads "Vortex". Presses after
+            // the fifth load nothing.
             SceneManager.LoadScene(levels[levelIndex]);
             levelIndex += 1;
         }

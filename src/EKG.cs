@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
+using System.Globalization;
 
 public class EKG : MonoBehaviour {
 
@@ -48,7 +49,7 @@ public class EKG : MonoBehaviour {
 	}
 
 	void Start () {
-		this.firstBeat = float.Parse(this.pulseTiming.Split(',')[0]);
+		this.firstBeat = float.Parse(this.pulseTiming.Split(',')[0], CultureInfo.InvariantCulture);
 		this.ActivateEKGRythmLine();
 		this.StartCoroutine(this.DelayBeforeStartFollowingAPulse(10.0f));
 	}
@@ -64,8 +65,8 @@ public class EKG : MonoBehaviour {
 			string valueString = timings[i];
 			// This is the gap since the previous beat. Example: the second wait is 4.50955 -
 			// 4.108394 = 0.401156 s.
-			float floatValueString = float.Parse(valueString) - allTime;
-			allTime = float.Parse(valueString);
+			float floatValueString = float.Parse(valueString, CultureInfo.InvariantCulture) - allTime;
+			allTime = float.Parse(valueString, CultureInfo.InvariantCulture);
 			this.currentBeat++;
 			// The first beat fires at once because Update starts this coroutine when the audio
 			// reaches that beat.

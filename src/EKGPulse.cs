@@ -119,5 +119,8 @@ public class EKGPulse : MonoBehaviour
 		if (EKG.pulses != null) {
 			EKG.pulses.Remove(this);
 		}
+		// Both materials are this pulse's own copies.
+		Destroy(this.mat);
+		Destroy(this.original);
 	}
 }

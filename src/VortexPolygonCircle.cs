@@ -41,12 +41,11 @@ public class VortexPolygonCircle : MonoBehaviour {
 	}
 
 	void CompletedScaleUp() {
-		// Collapses X and Y to zero while stretching Z, so the shape ends flat; the oncomplete
-		// also re-enters this method, looping the collapse.
-		iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 3500), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 0.75f, "oncomplete", "CompletedScaleUp"));
+		// Collapses X and Y to zero while stretching Z, so the shape ends flat.
+		iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 3500), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 0.75f));
 
-		// Restarts the whole cycle, so the circle reappears every delayUntilTrigger plus about
-		// 1.75 seconds.
+		// Restarts the whole cycle, so the circle reappears every delayUntilTrigger plus the
+		// 1 second of growing.
 		StartCoroutine(ScaleUp(delayUntilTrigger));
 	}
 

@@ -24,9 +24,9 @@ public class VortexPolygonTriangle : MonoBehaviour {
 	}
 
 	void CompletedScaleUp() {
-		iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 3500), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 0.75f, "oncomplete", "CompletedScaleUp"));
+		iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 3500), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 0.75f));
 
-		// Loops the cycle; each pass takes the delay plus about 1.75 seconds.
+		// Loops the cycle; each pass takes the delay plus the 1 second of growing.
 		StartCoroutine(ScaleUp(delayUntilTrigger));
 	}
 

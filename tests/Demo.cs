@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -14,11 +15,13 @@ static class Demo
 {
 	public const float Frame = 1f / 60f;
 	public static StringWriter Log = new StringWriter();
+	static readonly CultureInfo MachineCulture = CultureInfo.CurrentCulture;
 
 	/// <summary>A fresh program start: no objects, and the scripts' static lists empty, as in a new player.</summary>
 	public static void Fresh()
 	{
 		Host.Reset();
+		CultureInfo.CurrentCulture = MachineCulture;
 		CityHouse.allCityHouses = null;
 		CityPalm.allPalms = null;
 		CityShoutOut.allShout = null;

@@ -96,6 +96,8 @@ public class ObjectTests
 			At(2, () => shape.transform.localScale == new Vector3(35, 35, 35));
 			At(2.75f, () => shape.transform.localScale == new Vector3(0, 0, 3500));
 			At(3, () => shape.transform.localScale.x > 0);
+			// One cycle at a time: the second growth is not restarted before it ends.
+			At(4, () => shape.transform.localScale == new Vector3(35, 35, 35));
 		}
 	}
 

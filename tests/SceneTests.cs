@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -254,7 +255,11 @@ public class SceneTests
 	[Fact]
 	public void EKGPulsesPunchOnTheBeatsAndTheCameraRidesOneIntoCity()
 	{
-		Demo.Start("EKG");
+		Demo.Fresh();
+		// The beat times are read the same where a comma is the decimal separator.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Scenes.Start("EKG");
+		Host.Step(Demo.Frame);
 		Demo.Run(3);
 		Assert.InRange(EKG.pulses.Count, 2, 4);
 		Assert.All(EKG.pulses, p => Assert.Equal(EKG.instance.currentEKGColor, p.GetComponentInChildren<Renderer>().material.color));
@@ -316,6 +321,19 @@ public class SceneTests
 		}, 60));
 		Assert.InRange(Time.time - start, 50, 52);
 		Assert.Subset(seen, new HashSet<string> { "pulsors", "floor", "wiggle", "sun", "road", "houses", "flashes", "car", "logo in", "logo out", "Nebulon", "Ostrin", "Crew01", "Crew23", "Team01", "Team23", "teardown", "car to the sun" });
+
+		// Return, pressed at a reader's pace, steps back to EKG, which leads into City once more: the
+		// first City's houses and shout-outs are gone, and the new ones pop in and shout; the crew's
+		// shout-out, destroyed before its turn, is left out.
+		for (int i = 0; i < 5; i++)
+		{
+			Demo.Press(KeyCode.Return);
+			Demo.Run(1);
+		}
+		Assert.True(Demo.RunUntil(() => Demo.All<CityShoutOut>().Count == 3, 30));
+		UnityEngine.Object.Destroy(Demo.All<CityShoutOut>().Single(s => !s.isOrganizers && s.hack == 0).gameObject);
+		Assert.True(Demo.RunUntil(() => Demo.All<CityHouse>().Count(h => h.startPoppingIn) == 6, 60));
+		Assert.True(Demo.RunUntil(() => Demo.All<CityShoutOut>().Any(s => s.GetComponent<TextMesh>().text == "Team01"), 60));
 		Demo.AssertNoErrors();
 	}
 
