@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Marching-cubes surface of the metaballs' field over a Container's box, in the container's local
-/// space, built on the CPU with the per-cube structs of _GPU_STRUCTS.cs.
+/// space, built on the CPU; the balls are read into the GPUBall struct of _GPU_STRUCTS.cs.
 /// </summary>
 public class CubeGrid
 {
@@ -157,49 +157,19 @@ public class CubeGrid
 			{
 				for (int z = 0; z < nz; z++)
 				{
+					int index = 0;
 					for (int i = 0; i < 8; i++)
 					{
 						c[i] = gridPoint(min, cell, x + corners[i, 0], y + corners[i, 1], z + corners[i, 2]);
 						f[i] = field[x + corners[i, 0], y + corners[i, 1], z + corners[i, 2]];
-					}
-					GPUPositions p = new GPUPositions
-					{
-						centerPos = gridPoint(min, cell, x + 0.5f, y + 0.5f, z + 0.5f),
-						edge0Pos = c[0], edge1Pos = c[1], edge2Pos = c[2], edge3Pos = c[3],
-						edge4Pos = c[4], edge5Pos = c[5], edge6Pos = c[6], edge7Pos = c[7]
-					};
-					GPUEdgeValues v = new GPUEdgeValues
-					{
-						edge0Val = f[0], edge1Val = f[1], edge2Val = f[2], edge3Val = f[3],
-						edge4Val = f[4], edge5Val = f[5], edge6Val = f[6], edge7Val = f[7]
-					};
-
-					int index = 0;
-					for (int i = 0; i < 8; i++)
-					{
-						if (cornerValue(v, i) > threshold)
+						if (f[i] > threshold)
 						{
 							index |= 1 << i;
 						}
 					}
-					if (edgeTable[index] == 0)
+					foreach (int e in triTable[index])
 					{
-						continue;
-					}
-
-					GPUEdgeVertices ev = new GPUEdgeVertices
-					{
-						index = index,
-						edge0 = cutPoint(p, v, index, 0, threshold), edge1 = cutPoint(p, v, index, 1, threshold),
-						edge2 = cutPoint(p, v, index, 2, threshold), edge3 = cutPoint(p, v, index, 3, threshold),
-						edge4 = cutPoint(p, v, index, 4, threshold), edge5 = cutPoint(p, v, index, 5, threshold),
-						edge6 = cutPoint(p, v, index, 6, threshold), edge7 = cutPoint(p, v, index, 7, threshold),
-						edge8 = cutPoint(p, v, index, 8, threshold), edge9 = cutPoint(p, v, index, 9, threshold),
-						edge10 = cutPoint(p, v, index, 10, threshold), edge11 = cutPoint(p, v, index, 11, threshold)
-					};
-					foreach (int e in triTable[ev.index])
-					{
-						vertices.Add(edgePoint(ev, e));
+						vertices.Add(cutPoint(c, f, e, threshold));
 					}
 				}
 			}
@@ -279,65 +249,12 @@ public class CubeGrid
 	}
 
 	/// <summary>
-	/// The point of edge e where the field crosses the threshold, or zero when e is not cut.
+	/// The point of edge e, one that is cut, where the field crosses the threshold.
 	/// </summary>
-	private static Vector3 cutPoint(GPUPositions p, GPUEdgeValues v, int index, int e, float threshold)
+	private static Vector3 cutPoint(Vector3[] c, float[] f, int e, float threshold)
 	{
-		if ((edgeTable[index] & (1 << e)) == 0)
-		{
-			return Vector3.zero;
-		}
-		float a = cornerValue(v, edges[e, 0]);
-		float b = cornerValue(v, edges[e, 1]);
-		return Vector3.Lerp(cornerPosition(p, edges[e, 0]), cornerPosition(p, edges[e, 1]), (threshold - a) / (b - a));
-	}
-
-	private static Vector3 cornerPosition(GPUPositions p, int i)
-	{
-		switch (i)
-		{
-			case 0: return p.edge0Pos;
-			case 1: return p.edge1Pos;
-			case 2: return p.edge2Pos;
-			case 3: return p.edge3Pos;
-			case 4: return p.edge4Pos;
-			case 5: return p.edge5Pos;
-			case 6: return p.edge6Pos;
-			default: return p.edge7Pos;
-		}
-	}
-
-	private static float cornerValue(GPUEdgeValues v, int i)
-	{
-		switch (i)
-		{
-			case 0: return v.edge0Val;
-			case 1: return v.edge1Val;
-			case 2: return v.edge2Val;
-			case 3: return v.edge3Val;
-			case 4: return v.edge4Val;
-			case 5: return v.edge5Val;
-			case 6: return v.edge6Val;
-			default: return v.edge7Val;
-		}
-	}
-
-	private static Vector3 edgePoint(GPUEdgeVertices v, int e)
-	{
-		switch (e)
-		{
-			case 0: return v.edge0;
-			case 1: return v.edge1;
-			case 2: return v.edge2;
-			case 3: return v.edge3;
-			case 4: return v.edge4;
-			case 5: return v.edge5;
-			case 6: return v.edge6;
-			case 7: return v.edge7;
-			case 8: return v.edge8;
-			case 9: return v.edge9;
-			case 10: return v.edge10;
-			default: return v.edge11;
-		}
+		int a = edges[e, 0];
+		int b = edges[e, 1];
+		return Vector3.Lerp(c[a], c[b], (threshold - f[a]) / (f[b] - f[a]));
 	}
 }
