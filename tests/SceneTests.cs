@@ -255,11 +255,9 @@ public class SceneTests
 	[Fact]
 	public void EKGPulsesPunchOnTheBeatsAndTheCameraRidesOneIntoCity()
 	{
-		Demo.Fresh();
-		// The beat times are read the same where a comma is the decimal separator.
+		Demo.Start("EKG");
+		// The beat times, read from EKG's Start on, are read the same where a comma is the decimal separator.
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		Scenes.Start("EKG");
-		Host.Step(Demo.Frame);
 		Demo.Run(3);
 		Assert.InRange(EKG.pulses.Count, 2, 4);
 		Assert.All(EKG.pulses, p => Assert.Equal(EKG.instance.currentEKGColor, p.GetComponentInChildren<Renderer>().material.color));
