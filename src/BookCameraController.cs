@@ -20,7 +20,7 @@ public class BookCameraController : MonoBehaviour
     float creaseMax = 11f;
     float creaseMin = 1f;
     float creaseTimer = 0f;
-    float creaseTimerLegacy = 1f;
+    float creaseDuration = 1f;
     bool creaseDir = false;
 
     void Awake()
@@ -103,7 +103,7 @@ public class BookCameraController : MonoBehaviour
     {
         // Softness ping-pongs between 1 and 11 each second. The int cast truncates, e.g. a = 0.55
         // gives 6.5, which becomes 6.
-        float a = creaseTimer / creaseTimerLegacy;
+        float a = creaseTimer / creaseDuration;
 
         if(creaseDir)
         {
@@ -116,7 +116,7 @@ public class BookCameraController : MonoBehaviour
 
         // The timer resets to zero instead of keeping the overshoot, so each half-cycle runs
         // slightly over one second.
-        if(creaseTimer > creaseTimerLegacy)
+        if(creaseTimer > creaseDuration)
         {
             creaseDir = !creaseDir;
             creaseTimer = 0f;

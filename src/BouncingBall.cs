@@ -9,10 +9,10 @@ public class BouncingBall : MetaBall
 	private Vector3 originalLocalPosition;
 	private Vector3 targetLocalPosition;
 	/// <summary>
-	/// Starts above timerLegacy, so the first Update picks a new target at once.
+	/// Starts above duration, so the first Update picks a new target at once.
 	/// </summary>
 	private float timer = 7.0f;
-	private float timerLegacy = 1.0f;
+	private float duration = 1.0f;
 
 
 	// Use this for initialization
@@ -33,14 +33,14 @@ public class BouncingBall : MetaBall
     public void GoToRandomPositionInSideScaleOfParent()
     {
 		// f can go past 1 for one frame before the reset; Vector3.Lerp clamps it.
-		float f = timer / timerLegacy;
+		float f = timer / duration;
 	
 		transform.localPosition = Vector3.Lerp(originalLocalPosition, targetLocalPosition, f);
 
-		if(timerLegacy < timer)
+		if(duration < timer)
 		{
 			timer = 0.0f;
-			timerLegacy = Random.Range(0.5337f, 2.337f);
+			duration = Random.Range(0.5337f, 2.337f);
 			originalLocalPosition = transform.localPosition;
 			// Picks a local target inside the parent's scale, with a 0.1 margin on the low side
 			// and 0.4 on the high side. With a parent scale of 2, x falls in [-0.9, 0.6].

@@ -21,7 +21,7 @@ public class CityCamera : MonoBehaviour
 	CC_Wiggle wiggle;
 	bool fadeOutWiggle;
 	float fadeOutWiggleTimer;
-	float fadeOutWiggleTimerLegacy = 3f;
+	float fadeOutWiggleDuration = 3f;
 	float fadeOutWiggleOriginalValue;
 	float fadeOutWiggleOriginalScaleValue;
 	bool lerpVignette;
@@ -88,7 +88,7 @@ public class CityCamera : MonoBehaviour
 	{
 		fadeOutWiggleOriginalValue = wiggle.speed;
 		fadeOutWiggleOriginalScaleValue = wiggle.scale;
-		fadeOutWiggleTimerLegacy = duration;
+		fadeOutWiggleDuration = duration;
 		fadeOutWiggle = true;
 	}
 
@@ -216,7 +216,7 @@ public class CityCamera : MonoBehaviour
 	/// </summary>
 	public void FadeToSunColor(float duration)
 	{
-		colorTimerLegacy = duration;
+		colorDuration = duration;
 		targetColor = originalColor;
 		originalColor = Color.black;
 		lerpColor = true;
@@ -243,7 +243,7 @@ public class CityCamera : MonoBehaviour
 			fadeOutWiggleTimer += Time.deltaTime;
 			// Mathf.Lerp clamps t, so once the timer passes the duration, speed and scale stay at
 			// zero.
-			float colorLerpValue = fadeOutWiggleTimer / fadeOutWiggleTimerLegacy;
+			float colorLerpValue = fadeOutWiggleTimer / fadeOutWiggleDuration;
 			
 			wiggle.speed = Mathf.Lerp (fadeOutWiggleOriginalValue, 0f, colorLerpValue);
 			wiggle.scale = Mathf.Lerp (fadeOutWiggleOriginalScaleValue, 0f, colorLerpValue);
@@ -255,10 +255,10 @@ public class CityCamera : MonoBehaviour
 			{
 				colorTimer += Time.deltaTime;
 				
-				float colorLerpValue = colorTimer / colorTimerLegacy;
+				float colorLerpValue = colorTimer / colorDuration;
 				_camera.backgroundColor = Color.Lerp(originalColor, targetColor, colorLerpValue);
 				
-				if (colorTimer > colorTimerLegacy)
+				if (colorTimer > colorDuration)
 				{
 					// Only the first cycle starts from black. Here the dim end is set to half the
 					// target color, with alpha 1.
@@ -269,7 +269,7 @@ public class CityCamera : MonoBehaviour
 					
 					colorTimer = 0f;
 					// Swapping the ends each cycle makes the color go back and forth, one leg
-					// every colorTimerLegacy seconds.
+					// every colorDuration seconds.
 					targetColor = originalColor;
 					originalColor = _camera.backgroundColor;
 				}
@@ -290,6 +290,6 @@ public class CityCamera : MonoBehaviour
 	}
 	
 	bool lerpColor;
-	float colorTimerLegacy = 1.337f;
+	float colorDuration = 1.337f;
 	float colorTimer;
 }

@@ -20,7 +20,7 @@ public class CityCar : MonoBehaviour
 	float goToEndTimer;
 	Vector3 originalEndPosition = Vector3.zero;
 	Vector3 endTargetPosition;
-	float goToEndTimerLegacy;
+	float goToEndDuration;
 	
 	/// <summary>
 	/// Moves the car from where it is to the sun's x and z, at the car's own height, over
@@ -28,7 +28,7 @@ public class CityCar : MonoBehaviour
 	/// </summary>
 	public void GoToEndPosition(float durationuntilEnd)
 	{
-		goToEndTimerLegacy = durationuntilEnd;
+		goToEndDuration = durationuntilEnd;
 		
 		originalEndPosition = transform.position;
 		endTargetPosition = CitySun.instance.transform.position;
@@ -54,7 +54,7 @@ public class CityCar : MonoBehaviour
 		else 
 		{
 			goToEndTimer += Time.deltaTime;
-			float lerpValue = goToEndTimer / goToEndTimerLegacy;
+			float lerpValue = goToEndTimer / goToEndDuration;
 			transform.position = Vector3.Lerp(originalEndPosition, endTargetPosition, lerpValue);
 		}
 		

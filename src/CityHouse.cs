@@ -9,7 +9,7 @@ public class CityHouse : MonoBehaviour
 	public static List<CityHouse> allCityHouses = null;
 	Vector3 startScale = new Vector3(1f, 7f, 1f);
 	Vector3 targetScale;
-	float timerLegacy = 3f;
+	float duration = 3f;
 	public float timer = 0f;
 	Transform _transform;
 	public bool startPoppingIn = false;
@@ -67,12 +67,12 @@ public class CityHouse : MonoBehaviour
 		else if (startPoppingIn)
 		{
 			timer += Time.deltaTime;
-			float colorLerpValue = timer / timerLegacy;
+			float colorLerpValue = timer / duration;
 			_transform.localScale = Vector3.Lerp(startScale, targetScale, colorLerpValue);
 			
 			// After growing to full height over 3 s, the y scale swings between full and half, 3 s
 			// per leg.
-			if (timer > timerLegacy)
+			if (timer > duration)
 			{
 				if (targetScale == originalScale)
 				{

@@ -42,7 +42,7 @@ public class CityPulsor : MonoBehaviour
 	}
 	
 	float widthTimer;
-	float widthTimerLegacy = 2.5f;
+	float widthDuration = 2.5f;
 	float startWidth;
 	float targetWidth = 0.1f;
 	
@@ -54,7 +54,7 @@ public class CityPulsor : MonoBehaviour
 		// Over 2.5 s the trail width eases from its start value to 0.1, matching the first move.
 		// Mathf.Lerp clamps it after that.
 		widthTimer+= Time.deltaTime;
-		float colorLerpValue = widthTimer / widthTimerLegacy;
+		float colorLerpValue = widthTimer / widthDuration;
 		tRend.widthMultiplier = Mathf.Lerp(startWidth, targetWidth, colorLerpValue);
 		
 	}

@@ -10,7 +10,7 @@ public class CitySun : MonoBehaviour
 
 	public static CitySun instance = null;
 	float fadeInTimer = 0;
-	float fadeInTimerLegacy = 1.337f;
+	float fadeInDuration = 1.337f;
 
 	bool fadeInSun = false;
 
@@ -37,7 +37,7 @@ public class CitySun : MonoBehaviour
 	{
 		originalColor = spriteRenderer.color;
 		targetColor = c;
-		fadeInTimerLegacy = duration;
+		fadeInDuration = duration;
 		fadeInTimer = 0;
 	}
 
@@ -47,7 +47,7 @@ public class CitySun : MonoBehaviour
 
 	public void StartFadeIn(float duration){
 		fadeInSun = true;
-		fadeInTimerLegacy = duration;
+		fadeInDuration = duration;
 
 		//needed because city sun was moved inside a ship- so moving it messed up
 		//sun after its done, so lets keep it neutral instead.
@@ -63,7 +63,7 @@ public class CitySun : MonoBehaviour
 			fadeInTimer += Time.deltaTime;
 			// Color.Lerp clamps, so pct above 1 holds the target; a zero duration gives infinity
 			// and also holds it.
-			float pct = fadeInTimer/fadeInTimerLegacy;
+			float pct = fadeInTimer/fadeInDuration;
 			spriteRenderer.color = Color.Lerp(originalColor,targetColor,pct);
 		}
 	}

@@ -9,7 +9,7 @@ public class CityWireFrameFlash : MonoBehaviour
 	Transform targetTransform;
 	float lifeTimer = 0;
 	
-	float lifeTimerLegacy = 5;
+	float lifeDuration = 5;
 	bool killWhenDone = false;
 	void Awake () 
 	{
@@ -47,9 +47,9 @@ public class CityWireFrameFlash : MonoBehaviour
 		target.x = targetTransform.position.x - 50;
 		_transform.position = Vector3.Lerp(_transform.position,target,Time.smoothDeltaTime * 0.5f);
 		lifeTimer += Time.deltaTime;
-		// Every lifeTimerLegacy seconds the flash jumps to 100 units ahead of the camera and
+		// Every lifeDuration seconds the flash jumps to 100 units ahead of the camera and
 		// drifts back.
-		if(lifeTimer > lifeTimerLegacy)
+		if(lifeTimer > lifeDuration)
 		{
 			if(killWhenDone){
 				// Destroy takes effect at frame end, so the reset below still runs this frame.

@@ -10,13 +10,13 @@ public class EKG : MonoBehaviour {
 
 	private float ekgTimer;
 
-	private float ekgTimerLegacy = 0.8f;
+	private float ekgInterval = 0.8f;
 
 	public GameObject ekgPulsePrefab;
 
 	public static List<EKGPulse> pulses;
 
-	private float pulseTimerLegacy = 1.0f;
+	private float pulseInterval = 1.0f;
 
 	private float pulseTimer = -2.2f;
 
@@ -86,7 +86,7 @@ public class EKG : MonoBehaviour {
 
 	private void ActivateEKGRythmLine() {
 		this.pulseTimer = 7.0f;
-		this.ekgTimerLegacy = 1.0f;
+		this.ekgInterval = 1.0f;
 		EKGGrid.instance.fadeIn = true;
 		this.startedPulsating = true;
 	}
@@ -118,9 +118,9 @@ public class EKG : MonoBehaviour {
 		if (!this.followingAPulse) {
 			this.ekgTimer += Time.deltaTime;
 
-			// Spawns a pulse every ekgTimerLegacy seconds, which is 1 s after
+			// Spawns a pulse every ekgInterval seconds, which is 1 s after
 			// ActivateEKGRythmLine, until a pulse is followed.
-			if (this.ekgTimer > this.ekgTimerLegacy) {
+			if (this.ekgTimer > this.ekgInterval) {
 				this.ekgTimer = 0.0f;
 				GameObject inst = Instantiate(this.ekgPulsePrefab, transform.position, transform.rotation) as GameObject;
 				EKG.pulses.Add(inst.GetComponent<EKGPulse>());

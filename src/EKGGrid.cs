@@ -22,7 +22,7 @@ public class EKGGrid : MonoBehaviour {
 
 	private float directionalTimer;
 
-	private float directionalLegacy = 0.5f;
+	private float directionalDuration = 0.5f;
 
 	private float currentIntensity = 0.0f;
 
@@ -47,14 +47,14 @@ public class EKGGrid : MonoBehaviour {
 	void Update () {
 		// Light intensity swings between 0.7 and 1.5 every 0.5 s. The timer resets only after it
 		// overshoots, so the factor can briefly exceed 1, and Mathf.Lerp clamps it.
-		float lerpFactor = directionalTimer / directionalLegacy;
+		float lerpFactor = directionalTimer / directionalDuration;
 		if (!this.directionalDir) {
 			directionalLight.intensity = Mathf.Lerp(0.7f, 1.5f, lerpFactor);
 		} else {
 			directionalLight.intensity = Mathf.Lerp(1.5f, 0.7f, lerpFactor);
 		}
 		
-		if (directionalTimer > directionalLegacy) {
+		if (directionalTimer > directionalDuration) {
 			this.directionalDir = !this.directionalDir;
 			this.directionalTimer = 0.0f;
 		}

@@ -12,7 +12,7 @@ public class Loader : MonoBehaviour
 	private Vector2 originalScale;
 	private Vector2 startScale;
 	private float timer = 0.0f;
-	private float timerLegacy = 1.7f;
+	private float duration = 1.7f;
 	private int fakeI = 0;
 	private float targetScaleX = 2.0f;
 	private bool hasStarted;
@@ -27,7 +27,7 @@ public class Loader : MonoBehaviour
 		targetScaleX = originalScale.x * 0.2337f;
 		loadingbar.sizeDelta = new Vector2(0, loadingbar.sizeDelta.y);
 		startScale = loadingbar.sizeDelta;
-		timerLegacy = Random.Range(1.3f, 1.737f);
+		duration = Random.Range(1.3f, 1.737f);
 	}
 
 	// Use this for initialization
@@ -43,19 +43,19 @@ public class Loader : MonoBehaviour
 
 		// Fraction of the current stage; Vector2.Lerp clamps it, so the bar holds at the target
 		// once f passes 1.
-		float f = timer / timerLegacy;
+		float f = timer / duration;
         if (hasStarted)
         {
 		    loadingbar.sizeDelta = Vector2.Lerp(startScale, new Vector2(targetScaleX, originalScale.y), f);
         }
 
-		if (timer > timerLegacy)
+		if (timer > duration)
 		{
 			// Stage 0 is a pause with an empty bar; growth starts only once hasStarted is set
 			// here.
 			if (fakeI == 0)
 			{
-				timerLegacy = Random.Range(1.3f, 2.4337f);
+				duration = Random.Range(1.3f, 2.4337f);
 				timer = 0.0f;
                 hasStarted = true;
 				fakeI += 1;
@@ -63,7 +63,7 @@ public class Loader : MonoBehaviour
 			else if (fakeI == 1)
 			{
 				timer = 0.0f;
-				timerLegacy = Random.Range(0.01337f, 0.1337f);
+				duration = Random.Range(0.01337f, 0.1337f);
 				// Each stage eases from where the bar is now, so stages chain without jumps.
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.5387f;
@@ -72,7 +72,7 @@ public class Loader : MonoBehaviour
 			else if (fakeI == 2)
 			{
 				timer = 0f;
-				timerLegacy = Random.Range(0.1337f, 1.337f);
+				duration = Random.Range(0.1337f, 1.337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.6387f;
 				fakeI += 1;
@@ -80,7 +80,7 @@ public class Loader : MonoBehaviour
 			else if (fakeI == 3)
 			{
 				timer = 0f;
-				timerLegacy = Random.Range(1.6f, 2.337f);
+				duration = Random.Range(1.6f, 2.337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.7387f;
 				fakeI += 1;
@@ -88,7 +88,7 @@ public class Loader : MonoBehaviour
 			else if (fakeI == 4)
 			{
 				timer = 0f;
-				timerLegacy = Random.Range(0.9f, 1.337f);
+				duration = Random.Range(0.9f, 1.337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.8387f;
 				fakeI += 1;
@@ -96,7 +96,7 @@ public class Loader : MonoBehaviour
 			else if (fakeI == 5)
 			{
 				timer = 0f;
-				timerLegacy = Random.Range(0.01f, 0.1337f);
+				duration = Random.Range(0.01f, 0.1337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 1.0f;
 				fakeI += 1;

@@ -9,7 +9,7 @@ public class QetaBallIntroBlast : MonoBehaviour
     private Color targetColor = Color.red;
 
     private float timer;
-    private float timerLegacy = 0.1337f;
+    private float duration = 0.1337f;
     private bool hasLoadedLevel;
  
     void Awake()
@@ -36,12 +36,12 @@ public class QetaBallIntroBlast : MonoBehaviour
         timer += Time.deltaTime;
         // t goes above 1 on the last frame; Color.Lerp clamps it, so the colour holds at the
         // target.
-        float t = (timer) / (timerLegacy);
+        float t = timer / duration;
         redQuadMat.color = Color.Lerp(originalColor, targetColor, t);
 
         // Two phases: 0.1337 s from transparent to red, then load the scene and spend 0.5 s fading
         // red to transparent before self-destruct.
-        if (timer > timerLegacy)
+        if (timer > duration)
         {
             if (!hasLoadedLevel)
             {
@@ -49,7 +49,7 @@ public class QetaBallIntroBlast : MonoBehaviour
                 originalColor = targetColor;
                 targetColor.a = 0.0f;
                 hasLoadedLevel = true;
-                timerLegacy = 0.5f;
+                duration = 0.5f;
                 timer = 0.0f;
             }
             else

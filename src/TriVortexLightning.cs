@@ -7,7 +7,7 @@ public class TriVortexLightning : MonoBehaviour
 
 	GameObject rotationParent;
 
-    float timerLegacy = 5.0f;
+    float duration = 5.0f;
 
 	int part = 0;
 
@@ -34,7 +34,7 @@ public class TriVortexLightning : MonoBehaviour
 		rotationParent.transform.parent = transform.parent;
 		transform.parent = rotationParent.transform;
 
-		timerLegacy = firstTimer;
+		duration = firstTimer;
 		targetValue = firstValue;
     }
 
@@ -42,13 +42,13 @@ public class TriVortexLightning : MonoBehaviour
     void Update()
     {
         // t is the share of the current part elapsed; values above 1 are clamped by Mathf.Lerp.
-        float t = timer / timerLegacy;
+        float t = timer / duration;
 
 		rotationParent.transform.localRotation = Quaternion.Euler(Mathf.Lerp(lastValue, targetValue, t),0,0);
 
         // Four parts: -15 to 90 over 1.337 s, 90 to 65 over 5 s, 65 to 90 over 2.337 s, then 90
         // held for 2.337 s.
-        if(timerLegacy < timer)
+        if(duration < timer)
         {
 			timer = 0;
 			part++;
@@ -56,20 +56,20 @@ public class TriVortexLightning : MonoBehaviour
             {
 				lastValue = firstValue;
                 targetValue = secondValue;
-				timerLegacy = secondTimer;
+				duration = secondTimer;
 
             }
             else if (part == 2)
             {
 				lastValue = secondValue;
 				targetValue = thirdValue;
-				timerLegacy = thirdTimer;
+				duration = thirdTimer;
 			}
 			else if (part == 3)
 			{
 				lastValue = thirdValue;
 				targetValue = fourthValue;
-				timerLegacy = fourthTimer;
+				duration = fourthTimer;
 			}
 			else
 			{

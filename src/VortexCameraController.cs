@@ -8,7 +8,7 @@ public class VortexCameraController : MonoBehaviour
     CC_Wiggle wiggle;
     bool startWiggle;
     float wiggleTimer;
-    float wiggleTimerLegacy = 7;
+    float wiggleDuration = 7;
     float wiggleSpeedTarget;
     float wiggleScaleTarget;
 
@@ -110,7 +110,7 @@ public class VortexCameraController : MonoBehaviour
                 wiggleSpeedTarget = 30;
                 wiggleScaleTarget = 12.0f;
 
-                wiggleTimerLegacy = 1;
+                wiggleDuration = 1;
                 wiggleTimer = 0;
                 wiggle.enabled = true;
             }
@@ -123,7 +123,7 @@ public class VortexCameraController : MonoBehaviour
                 wiggleSpeedTarget = 0;
                 wiggleScaleTarget = 0;
 
-                wiggleTimerLegacy = 9;
+                wiggleDuration = 9;
                 wiggleTimer = 0;
             }
             else if(currentBeat<32)
@@ -224,7 +224,7 @@ public class VortexCameraController : MonoBehaviour
             wiggleTimer += Time.deltaTime;
 
             // t above 1 is clamped, so the shake holds at the target once the ramp ends.
-            float t = wiggleTimer / wiggleTimerLegacy;
+            float t = wiggleTimer / wiggleDuration;
 
             wiggle.scale = Mathf.Lerp(wiggleScaleStart, wiggleScaleTarget, t);
             wiggle.speed = Mathf.Lerp(wiggleSpeedStart, wiggleSpeedTarget, t);

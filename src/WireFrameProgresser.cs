@@ -14,14 +14,14 @@ public class WireFrameProgresser : MonoBehaviour {
 
 	private float timer;
 
-	private float timerLegacy = 5.0f;
+	private float fadeDuration = 5.0f;
 
 	public bool startFadeIn;
 
 	#endregion
 
 	public void StartFadingIn(float duration) {
-		this.timerLegacy = duration;
+		this.fadeDuration = duration;
 		this.startFadeIn = true;
 		foreach (CityPalm palm in this.gameObject.GetComponentsInChildren<CityPalm>()) {
 			palm.SetToScaleInFromZero();
@@ -39,7 +39,7 @@ public class WireFrameProgresser : MonoBehaviour {
 		// startFadeIn is set.
 		this.originalColor = this.startColor;
 		this.startColor = this.mat.color;
-		this.timerLegacy = secondsBeforeKill;
+		this.fadeDuration = secondsBeforeKill;
 		foreach (CityPalm palm in this.gameObject.GetComponentsInChildren<CityPalm>()) {
 			palm.FadeOutAndKill();
 		}
@@ -65,7 +65,7 @@ public class WireFrameProgresser : MonoBehaviour {
 			timer += Time.deltaTime;
 			// Past the duration the factor exceeds 1 and Color.Lerp clamps it, so the colour
 			// holds. Example: duration 5, timer 2.5 gives the halfway colour.
-			float lerpFactor = timer / timerLegacy;
+			float lerpFactor = timer / fadeDuration;
 			this.mat.color = Color.Lerp(startColor, originalColor, lerpFactor);
 		}
 		// nytt golv hÃ¤r !
