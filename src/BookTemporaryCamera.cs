@@ -6,8 +6,8 @@ public class BookTemporaryCamera : MonoBehaviour
     public static BookTemporaryCamera instance = null;
     public PostProcessingProfile instantiatedProfile;
     private BloomModel.Settings bModel;
-    private float currentThreshold = 1.337f;
-    private float originalThreshold = 1.337f;
+    private float currentIntensity = 1.337f;
+    private float originalIntensity = 1.337f;
 
     private void Awake()
     {
@@ -18,11 +18,10 @@ public class BookTemporaryCamera : MonoBehaviour
 
         // Settings is copied by value, so every change must be assigned back to bloom.settings.
         bModel = instantiatedProfile.bloom.settings;
-        // Despite its name, originalThreshold holds the starting bloom intensity.
-        originalThreshold = bModel.bloom.intensity;
+        originalIntensity = bModel.bloom.intensity;
         instantiatedProfile.bloom.settings = bModel;
 
-        currentThreshold = originalThreshold;
+        currentIntensity = originalIntensity;
     }
 
     void Start()
@@ -32,8 +31,8 @@ public class BookTemporaryCamera : MonoBehaviour
 
     public void SetBloomIntensity(float intensity)
     {
-        currentThreshold = intensity;
-        bModel.bloom.intensity = currentThreshold;
+        currentIntensity = intensity;
+        bModel.bloom.intensity = currentIntensity;
         instantiatedProfile.bloom.settings = bModel;
     }
 

@@ -11,9 +11,9 @@ public class CityCamera : MonoBehaviour
 	VignetteModel.Settings vModel;
 
 	Transform cameraInPulseTransform;
-	float originalThreshold = 1.337f;
-	float currentThreshold = 1.337f;
-	float targetVignetteThreshold = 0.44f;
+	float originalVignetteIntensity = 1.337f;
+	float currentVignetteIntensity = 1.337f;
+	float targetVignetteIntensity = 0.44f;
 	bool useMotionFromSelf;
 	Camera _camera;
 	Color originalColor;
@@ -38,9 +38,9 @@ public class CityCamera : MonoBehaviour
 		// The vignette settings are a struct copy, so every change has to be assigned back to the
 		// profile.
 		vModel = instantiatedProfile.vignette.settings;
-		originalThreshold = vModel.intensity;
+		originalVignetteIntensity = vModel.intensity;
 		instantiatedProfile.vignette.settings = vModel;
-		currentThreshold = originalThreshold;
+		currentVignetteIntensity = originalVignetteIntensity;
 	
 		instance = this;
 		
@@ -130,7 +130,7 @@ public class CityCamera : MonoBehaviour
 		                                                          "easetype", iTween.EaseType.easeInOutSine,
 		                                                          "time", 7f ));
 		yield return new WaitForSeconds (3.5f);
-		targetVignetteThreshold = 0f;
+		targetVignetteIntensity = 0f;
 	
 		yield return new WaitForSeconds (3f);	
 		Edison2017Logo.instance.FadeIn ();
@@ -154,7 +154,7 @@ public class CityCamera : MonoBehaviour
 		                                                         "time", 7f ));
 		
 		yield return new WaitForSeconds (3.5f);	
-		targetVignetteThreshold = 0.44f;
+		targetVignetteIntensity = 0.44f;
 		
 		yield return new WaitForSeconds (3.5f);
 		CitySun.instance.PlayParticleSystem();
@@ -233,8 +233,8 @@ public class CityCamera : MonoBehaviour
 		{
 			// Lerping by a share of frame time gives an easing curve: at 60 fps about 1.2% of the
 			// remaining gap is closed each frame.
-			currentThreshold = Mathf.Lerp(vModel.intensity, targetVignetteThreshold, Time.smoothDeltaTime * 0.7f);
-			vModel.intensity = currentThreshold;
+			currentVignetteIntensity = Mathf.Lerp(vModel.intensity, targetVignetteIntensity, Time.smoothDeltaTime * 0.7f);
+			vModel.intensity = currentVignetteIntensity;
 			instantiatedProfile.vignette.settings = vModel;
 		}
 		
@@ -243,10 +243,10 @@ public class CityCamera : MonoBehaviour
 			fadeOutWiggleTimer += Time.deltaTime;
 			// Mathf.Lerp clamps t, so once the timer passes the duration, speed and scale stay at
 			// zero.
-			float colorLerpValue = fadeOutWiggleTimer / fadeOutWiggleDuration;
+			float lerpValue = fadeOutWiggleTimer / fadeOutWiggleDuration;
 			
-			wiggle.speed = Mathf.Lerp (fadeOutWiggleOriginalValue, 0f, colorLerpValue);
-			wiggle.scale = Mathf.Lerp (fadeOutWiggleOriginalScaleValue, 0f, colorLerpValue);
+			wiggle.speed = Mathf.Lerp (fadeOutWiggleOriginalValue, 0f, lerpValue);
+			wiggle.scale = Mathf.Lerp (fadeOutWiggleOriginalScaleValue, 0f, lerpValue);
 		}
 		
 		if (!endColorLerp)

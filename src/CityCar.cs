@@ -24,11 +24,11 @@ public class CityCar : MonoBehaviour
 	
 	/// <summary>
 	/// Moves the car from where it is to the sun's x and z, at the car's own height, over
-	/// durationuntilEnd seconds. Vector3.Lerp clamps, so it stops at the end.
+	/// durationUntilEnd seconds. Vector3.Lerp clamps, so it stops at the end.
 	/// </summary>
-	public void GoToEndPosition(float durationuntilEnd)
+	public void GoToEndPosition(float durationUntilEnd)
 	{
-		goToEndDuration = durationuntilEnd;
+		goToEndDuration = durationUntilEnd;
 		
 		originalEndPosition = transform.position;
 		endTargetPosition = CitySun.instance.transform.position;

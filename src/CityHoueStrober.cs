@@ -28,8 +28,8 @@ public class CityHoueStrober : MonoBehaviour
 	void Update () 
 	{
 		timer += Time.deltaTime;
-		float colorLerpValue = timer / timerLegacy;
-		currentX = Mathf.Lerp(startX, targetX, colorLerpValue);
+		float lerpValue = timer / timerLegacy;
+		currentX = Mathf.Lerp(startX, targetX, lerpValue);
 		transform.rotation = Quaternion.Euler(currentX, originalEulers.y, originalEulers.z);
 		
 		if (timer > timerLegacy)

@@ -67,8 +67,8 @@ public class CityHouse : MonoBehaviour
 		else if (startPoppingIn)
 		{
 			timer += Time.deltaTime;
-			float colorLerpValue = timer / duration;
-			_transform.localScale = Vector3.Lerp(startScale, targetScale, colorLerpValue);
+			float lerpValue = timer / duration;
+			_transform.localScale = Vector3.Lerp(startScale, targetScale, lerpValue);
 			
 			// After growing to full height over 3 s, the y scale swings between full and half, 3 s
 			// per leg.

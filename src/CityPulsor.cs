@@ -54,8 +54,8 @@ public class CityPulsor : MonoBehaviour
 		// Over 2.5 s the trail width eases from its start value to 0.1, matching the first move.
 		// Mathf.Lerp clamps it after that.
 		widthTimer+= Time.deltaTime;
-		float colorLerpValue = widthTimer / widthDuration;
-		tRend.widthMultiplier = Mathf.Lerp(startWidth, targetWidth, colorLerpValue);
+		float lerpValue = widthTimer / widthDuration;
+		tRend.widthMultiplier = Mathf.Lerp(startWidth, targetWidth, lerpValue);
 		
 	}
 }

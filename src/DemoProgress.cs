@@ -110,12 +110,12 @@ public class DemoProgress : MonoBehaviour
 
         if(saveTimingsToDisk)
         {
-            string _string = string.Empty;
+            string timingsText = string.Empty;
             foreach (float t in timings)
             {
-                _string += string.Empty + t + ",";
+                timingsText += t + ",";
             }
-            File.WriteAllText("C:/dump/timings.txt", _string);
+            File.WriteAllText("C:/dump/timings.txt", timingsText);
         }
 
     }

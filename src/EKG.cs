@@ -65,14 +65,14 @@ public class EKG : MonoBehaviour {
 			string valueString = timings[i];
 			// This is the gap since the previous beat. Example: the second wait is 4.50955 -
 			// 4.108394 = 0.401156 s.
-			float floatValueString = float.Parse(valueString, CultureInfo.InvariantCulture) - allTime;
+			float gap = float.Parse(valueString, CultureInfo.InvariantCulture) - allTime;
 			allTime = float.Parse(valueString, CultureInfo.InvariantCulture);
 			this.currentBeat++;
 			// The first beat fires at once because Update starts this coroutine when the audio
 			// reaches that beat.
 			if (i != 0)
 			{
-				yield return new WaitForSeconds((floatValueString));
+				yield return new WaitForSeconds(gap);
 			}
 			this.PulsateClosestToTheMiddle();
 		}
@@ -91,17 +91,17 @@ public class EKG : MonoBehaviour {
 		this.startedPulsating = true;
 	}
 
-	private IEnumerator DelayBeforeIEnumratorSequence(float seconds) {
+	private IEnumerator DelayBeforeIEnumeratorSequence(float seconds) {
 		yield return new WaitForSeconds(seconds);
-		this.StartCoroutine(this.PulsateByIEnymratorSequence(0.337f));
+		this.StartCoroutine(this.PulsateByIEnumeratorSequence(0.337f));
 	}
 
-	private IEnumerator PulsateByIEnymratorSequence(float seconds) {
+	private IEnumerator PulsateByIEnumeratorSequence(float seconds) {
 		this.PulsateClosestToTheMiddle();
 		yield return new WaitForSeconds(seconds);
 		// Reschedules itself with random gaps of 0.337 to 0.7337 s until the stop flag is set.
 		if (!this.stopPulsatingWhenPulseIsCloseToMiddle) {
-			this.StartCoroutine(this.PulsateByIEnymratorSequence(Random.Range(0.337f, 0.7337f)));
+			this.StartCoroutine(this.PulsateByIEnumeratorSequence(Random.Range(0.337f, 0.7337f)));
 		}
 	}
 
@@ -210,7 +210,7 @@ public class EKG : MonoBehaviour {
 	}
 
 	private EKGPulse GetPulseClosestToMiddle() {
-		EKGPulse pulseClosesToMiddle = null;
+		EKGPulse pulseClosestToMiddle = null;
 		// Pulses farther than 7777 units from the origin are never chosen.
 		float lowestDistance = 7777;
 		float distance = 0.0f;
@@ -218,13 +218,13 @@ public class EKG : MonoBehaviour {
 			distance = Vector3.Distance(pulses[i].transform.position, Vector3.zero);
 			if (distance < lowestDistance) {
 				lowestDistance = distance;
-				pulseClosesToMiddle = pulses[i];
+				pulseClosestToMiddle = pulses[i];
 			}
 		}
 		// Once a pulse is followed, it always wins regardless of distance.
 		if (this.theFollowedPulse != null) {
-			pulseClosesToMiddle = this.theFollowedPulse;
+			pulseClosestToMiddle = this.theFollowedPulse;
 		}
-		return pulseClosesToMiddle;
+		return pulseClosestToMiddle;
 	}
 }

@@ -18,7 +18,7 @@ public class EyeVortexController : MonoBehaviour
 	public int vortexLenght = 3;
 	public int vortexPositionSpeed = 7;
 	float vortexRotationSpeed = 5;
-	float travleSpeed = 17;
+	float travelSpeed = 17;
 
 	private float timeSinceStarted;
 
@@ -49,16 +49,16 @@ public class EyeVortexController : MonoBehaviour
 		{
 			var vortex = Progress ();
 
-			InfinitEye vortexObk = vortex.GetComponent<InfinitEye>();
+			InfinitEye eye = vortex.GetComponent<InfinitEye>();
 			if (i == 0) {
-				vortexObk.SetInternalProgress(1.0f);
-				vortexObk.StartLiving(0.00001f);
+				eye.SetInternalProgress(1.0f);
+				eye.StartLiving(0.00001f);
 			} else if (i == 1) {
-				vortexObk.SetInternalProgress(0.0f);
-				vortexObk.StartLiving(0.1337f);
+				eye.SetInternalProgress(0.0f);
+				eye.StartLiving(0.1337f);
 			} else {
-				vortexObk.SetInternalProgress(0.0f);
-				vortexObk.StartLiving(0.5f);
+				eye.SetInternalProgress(0.0f);
+				eye.StartLiving(0.5f);
 			}
 		}
 	}
@@ -72,7 +72,7 @@ public class EyeVortexController : MonoBehaviour
 		{
 			vortex.transform.localPosition = new Vector3 (0, 0, currentVortexPositionZ);
 			vortex.transform.localRotation = Quaternion.Euler(currentVortexRotation);
-			travleSpeed += 5;
+			travelSpeed += 5;
 			continuedIterationCount++;
 			// The tenth recycle loads the next scene; equality means it fires once.
 			if (continuedIterationCount == 10) {
@@ -108,6 +108,6 @@ public class EyeVortexController : MonoBehaviour
 
 	void Update()
 	{
-		transform.Translate(0, 0, Time.smoothDeltaTime * travleSpeed);
+		transform.Translate(0, 0, Time.smoothDeltaTime * travelSpeed);
 	}
 }

@@ -13,7 +13,7 @@ public class Loader : MonoBehaviour
 	private Vector2 startScale;
 	private float timer = 0.0f;
 	private float duration = 1.7f;
-	private int fakeI = 0;
+	private int stage = 0;
 	private float targetScaleX = 2.0f;
 	private bool hasStarted;
 
@@ -53,53 +53,53 @@ public class Loader : MonoBehaviour
 		{
 			// Stage 0 is a pause with an empty bar; growth starts only once hasStarted is set
 			// here.
-			if (fakeI == 0)
+			if (stage == 0)
 			{
 				duration = Random.Range(1.3f, 2.4337f);
 				timer = 0.0f;
                 hasStarted = true;
-				fakeI += 1;
+				stage += 1;
 			}
-			else if (fakeI == 1)
+			else if (stage == 1)
 			{
 				timer = 0.0f;
 				duration = Random.Range(0.01337f, 0.1337f);
 				// Each stage eases from where the bar is now, so stages chain without jumps.
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.5387f;
-				fakeI += 1;
+				stage += 1;
 			}
-			else if (fakeI == 2)
+			else if (stage == 2)
 			{
 				timer = 0f;
 				duration = Random.Range(0.1337f, 1.337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.6387f;
-				fakeI += 1;
+				stage += 1;
 			}
-			else if (fakeI == 3)
+			else if (stage == 3)
 			{
 				timer = 0f;
 				duration = Random.Range(1.6f, 2.337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.7387f;
-				fakeI += 1;
+				stage += 1;
 			}
-			else if (fakeI == 4)
+			else if (stage == 4)
 			{
 				timer = 0f;
 				duration = Random.Range(0.9f, 1.337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 0.8387f;
-				fakeI += 1;
+				stage += 1;
 			}
-			else if (fakeI == 5)
+			else if (stage == 5)
 			{
 				timer = 0f;
 				duration = Random.Range(0.01f, 0.1337f);
 				startScale = loadingbar.sizeDelta;
 				targetScaleX = originalScale.x * 1.0f;
-				fakeI += 1;
+				stage += 1;
 			}
 			else
 			{

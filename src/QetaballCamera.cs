@@ -10,7 +10,7 @@ public class QetaballCamera : MonoBehaviour
     /// Counts down from 27 seconds; credits begin at zero and the program quits 20 seconds later,
     /// at -20.
     /// </summary>
-    private float haxorTimer = 27.0f;
+    private float creditsTimer = 27.0f;
     bool startFadeOutMusic;
 
     void Start()
@@ -27,9 +27,9 @@ public class QetaballCamera : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        haxorTimer -= Time.deltaTime;
+        creditsTimer -= Time.deltaTime;
 
-        if (!hasFadeOutGraphicsOnce && haxorTimer < 0)
+        if (!hasFadeOutGraphicsOnce && creditsTimer < 0)
         {
             // Set first so the background fade and delayed text start only once.
             hasFadeOutGraphicsOnce = true;
@@ -39,7 +39,7 @@ public class QetaballCamera : MonoBehaviour
         }
 
         // Checked every frame after the timer passes -20; Quit has no effect in the editor.
-        if (haxorTimer + 20 < 0)
+        if (creditsTimer + 20 < 0)
         {
            Application.Quit();
         }

@@ -17,9 +17,8 @@ public class SetMusicStart : MonoBehaviour
 	private void Awake()
 	{
 		timings = new List<float>();
-		AudioSource audios = gameObject.GetComponent<AudioSource>();
 		// Set in Awake so the offset is in place before playback begins.
-		audios.time = timeToStartOn;
+		gameObject.GetComponent<AudioSource>().time = timeToStartOn;
 	}
 
 	// Use this for initialization
@@ -43,13 +42,13 @@ public class SetMusicStart : MonoBehaviour
 	private void OnDestroy()
 	{
 		Debug.Log("this happends");
-		string _string = string.Empty;
+		string timingsText = string.Empty;
 		foreach (float t in timings)
 		{
-			_string += string.Empty + t + ",";
+			timingsText += t + ",";
 		}
 		// Throws if the directory is missing, since WriteAllText does not create folders.
-		File.WriteAllText("C:/dump/timings.txt", _string);
+		File.WriteAllText("C:/dump/timings.txt", timingsText);
 	}
 
 }

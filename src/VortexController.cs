@@ -17,13 +17,13 @@ public class VortexController : MonoBehaviour
 
     Vector3 currentVortexRotation = Vector3.zero;
 
-	int vortexLenght = 20;
+	int vortexLength = 20;
 	int currentVortexPositionZ = -15;
 
     float vortexRotationSpeed = 5;
 
-	float travleSpeed = 17.0f;
-	float lerpedTravleSpeed = 17.0f;
+	float travelSpeed = 17.0f;
+	float lerpedTravelSpeed = 17.0f;
 
     public bool hasStartedVortex;
 
@@ -50,14 +50,14 @@ public class VortexController : MonoBehaviour
 		instantiatedProfile.bloom.settings = bModel;
 		 currentThreshold = originalThreshold;
 
-		lerpedTravleSpeed = travleSpeed;
+		lerpedTravelSpeed = travelSpeed;
         if (hasStartedVortex)
         {
 			// A scene already running starts with no bloom and the speed timeline.
 			currentThreshold = 0.0f;
 			bModel.bloom.intensity = currentThreshold;
 			instantiatedProfile.bloom.settings = bModel;
-			StartCoroutine(TravleSpeedTimeLine());
+			StartCoroutine(TravelSpeedTimeLine());
 		}
 
 		targetThreshold = currentThreshold;
@@ -70,23 +70,23 @@ public class VortexController : MonoBehaviour
 	/// Target speeds: +10, then +20 after 20 s, +20 after 10 s, -10 after 10 s, then 25 after 10 s
 	/// more; the real speed eases toward each.
 	/// </summary>
-	IEnumerator TravleSpeedTimeLine()
+	IEnumerator TravelSpeedTimeLine()
     {
 		Debug.Log ("startedTimeLine");
-		lerpedTravleSpeed += 10.0f;
+		lerpedTravelSpeed += 10.0f;
 		yield return new WaitForSeconds(20);
-		lerpedTravleSpeed += 20.0f;
+		lerpedTravelSpeed += 20.0f;
 		yield return new WaitForSeconds (10);
-		lerpedTravleSpeed += 20.0f;
+		lerpedTravelSpeed += 20.0f;
 		yield return new WaitForSeconds (10);
-		lerpedTravleSpeed -= 10.0f;
+		lerpedTravelSpeed -= 10.0f;
 		yield return new WaitForSeconds (10);
-		lerpedTravleSpeed =  25.0f;
+		lerpedTravelSpeed =  25.0f;
 	}
 
 	void InitVortex()
 	{
-		for(int i = 0; i < vortexLenght; i++)
+		for(int i = 0; i < vortexLength; i++)
 		{
 			Progress ();
 		}
@@ -144,16 +144,16 @@ public class VortexController : MonoBehaviour
 			
 			// The first ring back while the list is still full is kept and attached to the eye
 			// with full alpha; every later one is destroyed.
-			if (vortexes.Count != vortexLenght) {
+			if (vortexes.Count != vortexLength) {
 				vortexes.Remove (vortex);
 				Destroy (vortex);
 			} else {
 
-				Vortex vortexObk = vortex.gameObject.GetComponent<Vortex> ();
-				vortexObk.SetMaterialAlpha (1.0f);
+				Vortex ring = vortex.gameObject.GetComponent<Vortex> ();
+				ring.SetMaterialAlpha (1.0f);
 				// The ring script goes immediately so it cannot recycle itself again in the same
 				// frame.
-				DestroyImmediate (vortexObk);
+				DestroyImmediate (ring);
 
 
 				vortex.transform.parent = VortexEye.instance.transform;
@@ -197,18 +197,18 @@ public class VortexController : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.UpArrow))
         {
-			lerpedTravleSpeed+= 10.0f;
+			lerpedTravelSpeed+= 10.0f;
         }
 
         if (Input.GetKeyDown(KeyCode.DownArrow))
         {
-			lerpedTravleSpeed-= 10.0f;
+			lerpedTravelSpeed-= 10.0f;
         }
 
 		// Travel speed eases toward its target so speed changes and arrow keys never jump.
-		travleSpeed = Mathf.Lerp (travleSpeed, lerpedTravleSpeed,Time.smoothDeltaTime*1.0f);
+		travelSpeed = Mathf.Lerp (travelSpeed, lerpedTravelSpeed,Time.smoothDeltaTime*1.0f);
 
-        transform.Translate(0, 0, Time.smoothDeltaTime * travleSpeed);
+        transform.Translate(0, 0, Time.smoothDeltaTime * travelSpeed);
 
         if (hasStartedVortex)
         {
