@@ -58,7 +58,7 @@ public class BookCameraController : MonoBehaviour
 
     private void ShakeCompleted()
     {
-        iTween.MoveTo(this.gameObject, iTween.Hash("position", new Vector3(originalPosition.x, originalPosition.y, originalPosition.z), "easetype", iTween.EaseType.punch, "time", 0.15f, "oncomplete", "ShakeCamera"));
+        iTween.MoveTo(this.gameObject, iTween.Hash("position", originalPosition, "easetype", iTween.EaseType.punch, "time", 0.15f, "oncomplete", "ShakeCamera"));
     }
 
     public void CenterOverBook()

@@ -145,8 +145,7 @@ public class BookOfDoom : MonoBehaviour
     {
         yield return new WaitForSeconds(seconds);
         // Expects a sibling named BlackTable under the same parent.
-        var trans = this.transform.parent.Find("BlackTable");
-        GameObject gObj = trans.gameObject;
+        GameObject gObj = this.transform.parent.Find("BlackTable").gameObject;
 
         Material m = Instantiate<Material>(gObj.GetComponent<Renderer>().material);
         gObj.GetComponent<Renderer>().material = m;

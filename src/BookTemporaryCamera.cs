@@ -13,7 +13,7 @@ public class BookTemporaryCamera : MonoBehaviour
     {
         instance = this;
         // Works on a copy of the profile, so bloom changes never alter the shared profile asset.
-        instantiatedProfile = Instantiate(this.gameObject.GetComponent<PostProcessingBehaviour>().profile) as PostProcessingProfile;
+        instantiatedProfile = Instantiate(this.gameObject.GetComponent<PostProcessingBehaviour>().profile);
         this.gameObject.GetComponent<PostProcessingBehaviour>().profile = instantiatedProfile;
 
         // Settings is copied by value, so every change must be assigned back to bloom.settings.

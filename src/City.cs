@@ -147,7 +147,7 @@ public class City : MonoBehaviour
 	public void PrewarmFloorWireFrames()
 	{
 		for (int i = 0; i < 3; i++) {
-			GameObject go = Instantiate(floorWireFramePrefab) as GameObject;
+			GameObject go = Instantiate(floorWireFramePrefab);
 			go.transform.position = new Vector3((i * 50), -0.03f, 0f);
 			floorWireFrames.Add(go.transform);
 		}

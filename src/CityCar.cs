@@ -46,7 +46,6 @@ public class CityCar : MonoBehaviour
 			// instantiating. The car follows on x and z and keeps its own height.
 			Vector3 equiPositionPoint = targetTransform.position;
 			equiPositionPoint.y = transform.position.y;
-			equiPositionPoint.x = targetTransform.position.x;
 
 			transform.position = Vector3.Lerp(transform.position, equiPositionPoint,
 			                                  Time.smoothDeltaTime * 7f);

@@ -26,7 +26,7 @@ public class CityHouse : MonoBehaviour
 		targetScale = originalScale = transform.localScale;
 		
 		 // A house starts flat, with y scale 0, and stays hidden until StartPoppingIn.
-		 startScale = _transform.localScale = startScale = 
+		 startScale = _transform.localScale = 
 			new Vector3( targetScale.x, 0f, targetScale.z);
 		gameObject.GetComponentInChildren<Renderer>().enabled = false;
 
@@ -100,7 +100,7 @@ public class CityHouse : MonoBehaviour
 				nextSpot.y = _transform.position.y;
 				_transform.position = nextSpot;
 				targetScale = originalScale;
-				startScale = _transform.localScale = startScale = 
+				startScale = _transform.localScale = 
 				new Vector3( targetScale.x, 0f, targetScale.z);
 				
 				timer = 0f;

@@ -105,7 +105,7 @@ public class CityShoutOut : MonoBehaviour
 			// Starts at zero scale so the name grows in while moving toward x = 0.
 			transform.localScale = Vector3.zero;
 			targetPosition = originalPosition;
-			targetPosition.y = Random.Range(-0f,20f);
+			targetPosition.y = Random.Range(0f,20f);
 			transform.localPosition = targetPosition;
 			// Splits the whole string on every call; the index must stay below maxIndex.
 			tm.text = targetString.Split(new char[] { ',' } )[currentIndex];

@@ -122,10 +122,8 @@ public class EKG : MonoBehaviour {
 			// ActivateEKGRythmLine, until a pulse is followed.
 			if (this.ekgTimer > this.ekgInterval) {
 				this.ekgTimer = 0.0f;
-				GameObject inst = Instantiate(this.ekgPulsePrefab, transform.position, transform.rotation) as GameObject;
+				GameObject inst = Instantiate(this.ekgPulsePrefab, transform.position, transform.rotation);
 				EKG.pulses.Add(inst.GetComponent<EKGPulse>());
-			}
-			if (startedPulsating) {
 			}
 		}
 	}
@@ -141,14 +139,14 @@ public class EKG : MonoBehaviour {
 		// The pivot takes the camera's x, so the camera can sit at local x 0 inside it and ride
 		// along with the pulse.
 		pos.x = Camera.main.transform.position.x;
-		this.cameraInPulsePivot.transform.position = pos;
+		this.cameraInPulsePivot.position = pos;
 		this.cameraInPulsePivot.parent = pulseClosestToMiddle.transform;
 		Camera.main.transform.parent = this.cameraInPulsePivot;
 		Vector3 currentLocalCameraPos = Camera.main.transform.localPosition;
 		currentLocalCameraPos.x = 0.0f;
 		Camera.main.transform.localPosition = currentLocalCameraPos;
 
-		iTween.MoveTo(this.cameraInPulsePivot.gameObject, iTween.Hash("position", new Vector3(currentLocalCameraPos.x, currentLocalCameraPos.y, currentLocalCameraPos.z), "islocal", true, "easetype", iTween.EaseType.easeInSine, "time", 1f));
+		iTween.MoveTo(this.cameraInPulsePivot.gameObject, iTween.Hash("position", currentLocalCameraPos, "islocal", true, "easetype", iTween.EaseType.easeInSine, "time", 1f));
 		iTween.RotateTo(this.cameraInPulsePivot.gameObject, iTween.Hash("rotation", new Vector3(0.0f, 60.0f, 0.0f), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 6.0f));
 		iTween.MoveTo(this.cameraInPulsePivot.gameObject, iTween.Hash("position", new Vector3(-0.75f, 0.0f, 1.36f), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 6.0f));
 

@@ -61,8 +61,6 @@ public class EKGGrid : MonoBehaviour {
 		
 		directionalTimer += Time.deltaTime;
 		if (fadeIn) {
-			if (directionalLight.intensity > 1.0f) {
-			}
 			// Each frame this closes a smoothDeltaTime share of the remaining gap, about 1/60 at
 			// 60 fps, so the target is approached but never exactly reached. EKG clears fadeIn
 			// before setting fadeOut, so the two never compete.

@@ -62,7 +62,7 @@ public class EKGPulse : MonoBehaviour
 		for (int i = 0; i < 14; i++) {
 			// Makes 14 copies of the trail's parent under the same grandparent, spaced 0.5 along z
 			// from -3.25 (i = 0) to 3.25 (i = 13).
-			GameObject newPulsor = Instantiate(toDie.transform.parent.gameObject ,toDie.transform.parent.position, toDie.transform.parent.rotation, toDie.transform.parent.parent) as GameObject;
+			GameObject newPulsor = Instantiate(toDie.transform.parent.gameObject ,toDie.transform.parent.position, toDie.transform.parent.rotation, toDie.transform.parent.parent);
 			CityPulsor cityPulsor = newPulsor.AddComponent<CityPulsor>();
 			cityPulsor.LerpToTargetLocalPosition(new Vector3(0.0f, 0.0f, -3.25f + i * 0.5f));
 		}
@@ -84,10 +84,10 @@ public class EKGPulse : MonoBehaviour
 		float animationLength = Random.Range(0.25f, 0.5f);
 		// Re-pins the child's world y and z to the spawn values before each punch, so repeated
 		// punches never build up an offset.
-		Vector3 newLocalPos = base.transform.GetChild(0).transform.position;
+		Vector3 newLocalPos = this.transform.GetChild(0).position;
 		newLocalPos.y = this.startPosition.y;
 		newLocalPos.z = this.startPosition.z;
-		base.transform.GetChild(0).transform.position = newLocalPos;
+		this.transform.GetChild(0).position = newLocalPos;
 		if (!useZDirection) {
 			iTween.PunchPosition(this.transform.GetChild(0).gameObject, iTween.Hash("y", heightPower, "time", animationLength));
 		} else {

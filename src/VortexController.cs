@@ -127,7 +127,7 @@ public class VortexController : MonoBehaviour
                 {
                     if (activateTriVortex)
                     {
-                        vortex.gameObject.GetComponent<Vortex>().ActivateTriVortex();
+                        vortex.GetComponent<Vortex>().ActivateTriVortex();
                         // Triangle rings keep their x and sit 0.3 higher.
                         vortex.transform.localPosition = new Vector3(vortex.transform.localPosition.x, 0.3f, currentVortexPositionZ);
                     }
@@ -149,7 +149,7 @@ public class VortexController : MonoBehaviour
 				Destroy (vortex);
 			} else {
 
-				Vortex ring = vortex.gameObject.GetComponent<Vortex> ();
+				Vortex ring = vortex.GetComponent<Vortex> ();
 				ring.SetMaterialAlpha (1.0f);
 				// The ring script goes immediately so it cannot recycle itself again in the same
 				// frame.

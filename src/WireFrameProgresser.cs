@@ -56,7 +56,6 @@ public class WireFrameProgresser : MonoBehaviour {
 		this.mat.color = startColor;
 		this.gameObject.GetComponent<Renderer>().material = this.mat;
 		foreach (CityPalm palm in this.gameObject.GetComponentsInChildren<CityPalm>()) {
-			Vector3 currentLocalRotation = palm.transform.GetChild(0).localRotation.eulerAngles;
 			palm.transform.GetChild(0).localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
 		}
 	}
