@@ -113,7 +113,7 @@ public class BookOfDoom : MonoBehaviour
 
     void CenterBook()
     {
-        iTween.MoveTo(this.gameObject, iTween.Hash("position", new Vector3(0, 0, 0), "easetype", iTween.EaseType.linear, "time", 1));
+        iTween.MoveTo(this.gameObject, iTween.Hash("position", Vector3.zero, "easetype", iTween.EaseType.linear, "time", 1));
     }
 
     void Update()
@@ -150,7 +150,7 @@ public class BookOfDoom : MonoBehaviour
         Material m = Instantiate<Material>(gObj.GetComponent<Renderer>().material);
         gObj.GetComponent<Renderer>().material = m;
 
-        iTween.ColorTo(gObj, iTween.Hash("color", new Color(0, 0, 0),"easetype", iTween.EaseType.linear, "time", 5f));
+        iTween.ColorTo(gObj, iTween.Hash("color", Color.black,"easetype", iTween.EaseType.linear, "time", 5f));
     }
 
     public void DestroyAllBookStuff()

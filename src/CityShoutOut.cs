@@ -132,7 +132,7 @@ public class CityShoutOut : MonoBehaviour
 				iTween.Hash
 				(
 					"scale",
-					new Vector3(1,1,1),
+					Vector3.one,
 					"islocal",
 					true,
 					"easetype",
@@ -159,7 +159,7 @@ public class CityShoutOut : MonoBehaviour
 			iTween.Hash
 			(
 				"scale",
-				new Vector3(1,1,1),
+				Vector3.one,
 				"islocal",
 				true,
 				"easetype",

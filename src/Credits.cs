@@ -35,7 +35,7 @@ public class Credits : MonoBehaviour {
             {
                 // Lerp with a frame-time factor fades quickly at first and then slowly; the color
                 // approaches opaque black but takes many frames to reach it.
-                image.color = Color.Lerp(image.color, new Color(0, 0, 0, 1), Time.smoothDeltaTime);
+                image.color = Color.Lerp(image.color, Color.black, Time.smoothDeltaTime);
             }
         }
         if (fadeInTexts)
@@ -44,7 +44,7 @@ public class Credits : MonoBehaviour {
             {
                 // Seven times faster than the image fade, so the text reaches white before the
                 // background settles.
-                text.color = Color.Lerp(text.color, new Color(1, 1, 1, 1), Time.smoothDeltaTime * 7);
+                text.color = Color.Lerp(text.color, Color.white, Time.smoothDeltaTime * 7);
             }
         }
     }

@@ -39,9 +39,9 @@ public class EKGGrid : MonoBehaviour {
 		this.rend.material = mat;
 		// Starts transparent with black emission. The material's own emission is saved first as
 		// the fade-in target.
-		this.mat.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+		this.mat.color = Color.clear;
 		this.originalEmissive = this.mat.GetColor("_EmissionColor");
-		mat.SetColor("_EmissionColor", new Color(0.0f, 0.0f, 0.0f, 0.0f));
+		mat.SetColor("_EmissionColor", Color.clear);
 	}
 
 	void Update () {
@@ -68,8 +68,8 @@ public class EKGGrid : MonoBehaviour {
 			this.mat.color = Color.Lerp(this.mat.color, new Color(this.original.color.r, this.original.color.g, this.original.color.b,1.0f), Time.smoothDeltaTime);
 		}
 		if (fadeOut) {
-			this.mat.color = Color.Lerp(this.mat.color, new Color(0.0f, 0.0f, 0.0f, 0.0f), Time.smoothDeltaTime);
-			this.mat.SetColor("_EmissionColor", Color.Lerp(this.mat.GetColor("_EmissionColor"), new Color(0.0f, 0.0f, 0.0f, 0.0f), Time.smoothDeltaTime));
+			this.mat.color = Color.Lerp(this.mat.color, Color.clear, Time.smoothDeltaTime);
+			this.mat.SetColor("_EmissionColor", Color.Lerp(this.mat.GetColor("_EmissionColor"), Color.clear, Time.smoothDeltaTime));
 		}
 	}
 }

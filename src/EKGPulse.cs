@@ -110,7 +110,7 @@ public class EKGPulse : MonoBehaviour
 			}
 		} else {
 			// Fades toward transparent black at twice the smoothDeltaTime rate.
-			this.mat.color = Color.Lerp(this.mat.color, new Color(0,0,0,0), Time.smoothDeltaTime * 2.0f);
+			this.mat.color = Color.Lerp(this.mat.color, Color.clear, Time.smoothDeltaTime * 2.0f);
 		}
 	}
 

@@ -35,7 +35,7 @@ public class Vortex : MonoBehaviour
     {
         if (!hasTriVortexActivated)
         {
-            transform.localRotation = Quaternion.Euler(Vector3.zero);
+            transform.localRotation = Quaternion.identity;
 
             Renderer[] childRenderersTri = triVortex.gameObject.GetComponentsInChildren<Renderer>();
 

@@ -22,7 +22,7 @@ public class VortexDirectionalLight : MonoBehaviour
     public void Start100to50Sway()
     {
         // Starts from zero so the sway always runs between 100 and 50 degrees.
-        transform.localRotation = Quaternion.Euler(0, 0, 0);
+        transform.localRotation = Quaternion.identity;
         SwayLeft();
     }
 

@@ -67,7 +67,7 @@ public class WireFrameProgresser : MonoBehaviour {
 			float lerpFactor = timer / fadeDuration;
 			this.mat.color = Color.Lerp(startColor, originalColor, lerpFactor);
 		}
-		// nytt golv hÃ¤r !
+		// nytt golv här !
 		if (this._transform.position.x + 50.0f < Camera.main.transform.position.x) {
 			if (this.startFadeIn) {
 				foreach (CityPalm palm in this.gameObject.GetComponentsInChildren<CityPalm>()) {
