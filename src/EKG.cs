@@ -50,7 +50,7 @@ public class EKG : MonoBehaviour {
 
 	void Start () {
 		this.firstBeat = float.Parse(this.pulseTiming.Split(',')[0], CultureInfo.InvariantCulture);
-		this.ActivateEKGRythmLine();
+		this.ActivateEKGRhythmLine();
 		this.StartCoroutine(this.DelayBeforeStartFollowingAPulse(10.0f));
 	}
 
@@ -84,7 +84,7 @@ public class EKG : MonoBehaviour {
 	}
 
 
-	private void ActivateEKGRythmLine() {
+	private void ActivateEKGRhythmLine() {
 		this.pulseTimer = 7.0f;
 		this.ekgInterval = 1.0f;
 		EKGGrid.instance.fadeIn = true;
@@ -119,7 +119,7 @@ public class EKG : MonoBehaviour {
 			this.ekgTimer += Time.deltaTime;
 
 			// Spawns a pulse every ekgInterval seconds, which is 1 s after
-			// ActivateEKGRythmLine, until a pulse is followed.
+			// ActivateEKGRhythmLine, until a pulse is followed.
 			if (this.ekgTimer > this.ekgInterval) {
 				this.ekgTimer = 0.0f;
 				GameObject inst = Instantiate(this.ekgPulsePrefab, transform.position, transform.rotation);
