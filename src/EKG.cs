@@ -20,8 +20,6 @@ public class EKG : MonoBehaviour {
 
 	private float pulseTimer = -2.2f;
 
-	private bool startedPulsating = false;
-
 	private bool followingAPulse = false;
 
 	private EKGPulse theFollowedPulse;
@@ -88,7 +86,6 @@ public class EKG : MonoBehaviour {
 		this.pulseTimer = 7.0f;
 		this.ekgInterval = 1.0f;
 		EKGGrid.instance.fadeIn = true;
-		this.startedPulsating = true;
 	}
 
 	private IEnumerator DelayBeforeIEnumeratorSequence(float seconds) {
