@@ -359,7 +359,7 @@ public static class Scenes
 		Obj("Point Light", pivot.transform, 3, 2, 0).AddComponent<Light>();
 
 		GameObject credits = Obj("Credits");
-		Obj("Background", credits.transform).AddComponent<Image>().color = new Color(0, 0, 0, 0);
+		Obj("Background", credits.transform).AddComponent<Image>().color = Color.clear;
 		Text text = Obj("CreditsText", credits.transform).AddComponent<Text>();
 		text.text = "Thanks for watching";
 		text.color = new Color(1, 1, 1, 0);
